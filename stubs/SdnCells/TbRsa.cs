@@ -1,0 +1,38 @@
+// Stand-in for the model assembly SdnCells: one testbench with one child module, one signal and
+// one module property, for load, list, set and printstate to work on.
+using System;
+using SystemDotNet;
+
+namespace SdnCells
+{
+	public class Rsa : ModuleBase
+	{
+	}
+}
+
+namespace SdnCells.TestBenches
+{
+	public class TbRsa : ModuleBase
+	{
+		private int samples = 1024;
+
+		public TbRsa()
+		{
+			Children.Add(new Rsa());
+			Signals.Add(new SignalBase("TbRsa.clk"));
+		}
+
+		[ModuleProperty("Number of samples to run")]
+		public int Samples
+		{
+			get
+			{
+				return samples;
+			}
+			set
+			{
+				samples = value;
+			}
+		}
+	}
+}
