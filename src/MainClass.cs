@@ -46,7 +46,7 @@ namespace SystemDotNet.Console
 			sp = new SwitchParser();
 			sp.AddSwitch(runscript, string.Empty);
 			sp.AddSwitch(redirect, "sdn_output.txt");
-			sp.AddSwitch(silent, string.Empty);
+			sp.AddSwitch(silent, false);
 		}
 		
 		public void StartSim()
@@ -184,6 +184,7 @@ namespace SystemDotNet.Console
 		[STAThread]
 		static void Main(string[] args)
 		{ 
+			Variables.GetInstance().StartupPath = Path.GetDirectoryName(typeof(MainClass).Assembly.Location);
 			MainClass mc = new MainClass();
 			mc.Start(args);
 		}

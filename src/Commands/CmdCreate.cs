@@ -17,11 +17,11 @@ namespace SystemDotNet.Console.Commands
 		{
 			if (args.Length > 0) 
 			{
-				string fname = Simulator.Settings.OutputDir + "\\" + args[0];
+				string fname = Simulator.Settings.OutputDir + "/" + args[0];
 				if (File.Exists(fname)) 
 				{
 					// Moving fails if the backup name already exists.
-					File.Move(fname, Simulator.Settings.OutputDir + "\\" + Simulator.Settings.FileNamePrefix + "_" + args[0]);
+					File.Move(fname, Simulator.Settings.OutputDir + "/" + Simulator.Settings.FileNamePrefix + "_" + args[0]);
 				}
 				FileStream fs = File.Create(fname); 
 				fs.Close();

@@ -50,9 +50,9 @@ namespace SystemDotNet.Console.Commands
 					filename += ".sdn";
 				} 
 				
-				else if (File.Exists(Variables.GetInstance().StartupPath + "\\" + filename)) 
+				else if (File.Exists(Variables.GetInstance().StartupPath + "/" + filename)) 
 				{	
-					filename = Variables.GetInstance().StartupPath + "\\" + filename;
+					filename = Variables.GetInstance().StartupPath + "/" + filename;
 				} 
 			
 				else 

@@ -34,7 +34,7 @@ namespace SystemDotNet.Console.Commands
                 // MainClass.
                 cmdargs = cmdargs.Replace("$transcript", this.m.transcript);
                 // The full command line is also written to shell.bat in the output directory.
-                using (StreamWriter sw = new StreamWriter(Simulator.Settings.OutputDir + "\\shell.bat"))
+                using (StreamWriter sw = new StreamWriter(Simulator.Settings.OutputDir + "/shell.bat"))
                 {
                     sw.Write(args[0] + " " + cmdargs);
                 }

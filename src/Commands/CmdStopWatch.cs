@@ -61,6 +61,7 @@ namespace SystemDotNet.Console.Commands
 		{
 			DateTime start = DateTime.Now;
 			times = new List<DateTime>();
+			messages = new List<string>();
 			times.Add(start);
 			messages.Add(message);
 		}

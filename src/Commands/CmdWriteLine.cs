@@ -35,7 +35,7 @@ namespace SystemDotNet.Console.Commands
 				}
 				// Opened in append mode, so repeated calls add lines and a missing file is
 				// created.
-				using (StreamWriter sw = new StreamWriter(Simulator.Settings.OutputDir + "\\" + args[0], true))
+				using (StreamWriter sw = new StreamWriter(Simulator.Settings.OutputDir + "/" + args[0], true))
 				{
 					sw.WriteLine(text.ToString());
 					sw.Close();

@@ -8,7 +8,7 @@ namespace SystemDotNet.Console.Commands
 	/// A command collects the lines that follow until a command of type CmdEnd comes;
 	/// CommandFactory then pops it and calls ExecuteBlock.
 	/// </summary>
-	public class CommandBlock : CommandBase
+	public abstract class CommandBlock : CommandBase
 	{
 		public Type CmdEnd 
 		{ 

@@ -93,6 +93,8 @@ namespace SystemDotNet.Console.Commands
 
 		public void Add(ICommand cmd)
 		{
+			cmd.NewOutput += new StringHandler(ic_NewOutput);
+			cmd.NewCommand += new StringHandler(ic_NewCommand);
 			commands.Add(cmd);
 		}
 
@@ -279,6 +281,8 @@ namespace SystemDotNet.Console.Commands
 			if (found is CommandBlock) 
 			{
 				found = (ICommand) Activator.CreateInstance(found.GetType());
+				found.NewOutput += new StringHandler(ic_NewOutput);
+				found.NewCommand += new StringHandler(ic_NewCommand);
 			}
 			return found;
 		}

@@ -35,6 +35,9 @@ namespace SystemDotNet.Console.Commands {
                         break;
                     case "+=":
                     case "*=":
+                    case "-=":
+                    case "/=":
+                    case "^=":
                     {
                         // A missing variable starts at "0", so "$n += 5" on a new name gives 5.
                         if (!ContainsKey(var))
@@ -43,8 +46,7 @@ namespace SystemDotNet.Console.Commands {
                         // propagates.
                         double f = double.Parse(cmds[2]);
                         double d = double.Parse(this[var]);
-                        // The first character of the operator selects the operation, so "+=" adds
-                        // and "*=" multiplies.
+                        // The first character of the operator selects the operation.
                         switch (cmds[1][0]) {
                             case '+':
                                 d += f;
