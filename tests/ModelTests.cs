@@ -18,11 +18,13 @@ namespace SystemDotNet.Console.Tests
 		[Fact]
 		public void ListShowsAssembliesSignalsChildrenAndProperties()
 		{
-			ConsoleRun run = new ConsoleRun().Run("load tbrsa sdncells\nlist -a SdnCells\nlist -chmp TbRsa\nlist\nlist -c\nexit\n");
+			ConsoleRun run = new ConsoleRun().Run("load tbrsa sdncells\nlist -a SdnCells\nlist -chmp TbRsa\nlist -p Rsa\nlist\nlist -c\nexit\n");
 			Assert.Contains("\nSdnCells.TestBenches.TbRsa\n", run.Out);
 			Assert.Contains("TbRsa (SdnCells.TestBenches.TbRsa)\n  Signals:\n    TbRsa.clk (SystemDotNet.SignalBase)\n"
 				+ "  Child modules:\n    Rsa (SdnCells.Rsa)\n  Properties:\n    Samples:\n      Type: System.Int32\n"
 				+ "      Description: Number of samples to run\n      Value: 1024\n", run.Out);
+			// A property that holds nothing is listed with an empty value.
+			Assert.Contains("Key:\n      Type: System.String\n      Description: Key file\n      Value: \n", run.Out);
 			Assert.Contains("ERROR: list: You must supply some arguments", run.Err);
 			Assert.Contains("ERROR: list: You must supply a name", run.Err);
 		}

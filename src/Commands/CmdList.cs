@@ -199,8 +199,7 @@ namespace SystemDotNet.Console.Commands
 						sb.Append('\n');
 						sb.Append(indent + "      Description: " + mp.Description);
 						sb.Append('\n');
-						// A property whose getter returns null throws here.
-						sb.Append(indent + "      Value: " + prop.GetValue(parent, null).ToString());
+						sb.Append(indent + "      Value: " + prop.GetValue(parent, null));
 						sb.Append('\n');
 					}
 				}

@@ -1,5 +1,5 @@
 // Stand-in for the model assembly SdnCells: one testbench with one child module, one signal and
-// one module property, for load, list, set and printstate to work on.
+// module properties (one of them empty until set), for load, list, set and printstate to work on.
 using System;
 using SystemDotNet;
 
@@ -7,6 +7,20 @@ namespace SdnCells
 {
 	public class Rsa : ModuleBase
 	{
+		private string key;
+
+		[ModuleProperty("Key file")]
+		public string Key
+		{
+			get
+			{
+				return key;
+			}
+			set
+			{
+				key = value;
+			}
+		}
 	}
 }
 
