@@ -27,7 +27,8 @@ namespace SystemDotNet.Console.Tests
 		}
 
 		/// <summary>
-		/// Types the input at the prompt; it must end with exit.
+		/// Types the input at the prompt and then closes it; a console that has not ended after a
+		/// minute is killed and fails the test.
 		/// </summary>
 		public ConsoleRun Run(string input, params string[] args)
 		{
@@ -44,10 +45,16 @@ namespace SystemDotNet.Console.Tests
 			using (Process p = Process.Start(psi))
 			{
 				Task<string> err = p.StandardError.ReadToEndAsync();
+				Task<string> output = p.StandardOutput.ReadToEndAsync();
 				p.StandardInput.Write(input.Replace("\r", ""));
 				p.StandardInput.Close();
-				Out = p.StandardOutput.ReadToEnd();
-				Assert.True(p.WaitForExit(60000), "the console did not end");
+				bool ended = p.WaitForExit(60000);
+				if (!ended)
+				{
+					p.Kill(true);
+				}
+				Assert.True(ended, "the console did not end");
+				Out = output.Result;
 				Err = err.Result;
 				Assert.Equal(0, p.ExitCode);
 			}

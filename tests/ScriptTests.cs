@@ -58,8 +58,10 @@ namespace SystemDotNet.Console.Tests
 		[Fact]
 		public void ShellRunsTheCommandAndSavesTheLine()
 		{
-			ConsoleRun run = new ConsoleRun().Run("start\nshell echo hi $transcript\nexit\n");
+			ConsoleRun run = new ConsoleRun().Run("start\nshell seq 1 100000\nshell echo hi $transcript\nexit\n");
 			Assert.Matches(@"hi sdndata/\d+/transcript.trn", run.Out);
+			// More output than a pipe holds.
+			Assert.Contains("\n99999\n100000\n", run.Out);
 			Assert.StartsWith("echo hi sdndata/", run.Read("shell.bat"));
 		}
 	}

@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.IO;
 using System.Diagnostics;
+using System.Threading.Tasks;
 
 namespace SystemDotNet.Console.Commands
 {
@@ -48,11 +49,14 @@ namespace SystemDotNet.Console.Commands
 				p.ErrorDataReceived+=new DataReceivedEventHandler(p_OutputDataReceived);
 				p.OutputDataReceived+=new DataReceivedEventHandler(p_OutputDataReceived);
 				p.Start();
-				// After exit, whatever remains on stderr and then stdout is read and sent as
-				// messages.
+				// Both pipes are read while the command runs, so it never blocks on a full one;
+				// after exit, stderr and then stdout are sent as messages.
+				Task<string> error = p.StandardError.ReadToEndAsync();
+				string output = p.StandardOutput.ReadToEnd();
 				p.WaitForExit();
-				Simulator.GetInstance().SendMessage(p.StandardError.ReadToEnd());
-				Simulator.GetInstance().SendMessage(p.StandardOutput.ReadToEnd());
+				Simulator.GetInstance().SendMessage(error.Result);
+				Simulator.GetInstance().SendMessage(output);
+				p.Dispose();
 			}
 		}
 
