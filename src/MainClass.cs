@@ -154,30 +154,29 @@ namespace SystemDotNet.Console
 		}
 
 		/// <summary>
-		/// Recurses once per input line, so a very long session deepens the call stack.
+		/// Runs one input line at a time until exit; the end of input counts as exit.
 		/// </summary>
 		public void Read()
 		{
-			if (exit) 
+			while (!exit) 
 			{
-				return;
-			}
-			// Read from stream
-			System.Console.Write(Variables.GetInstance().CmdPrefix);
-			String input = System.Console.ReadLine();
-			try 
-			{
-				input = cf.Variables.InsertVariables(input);
-				// Variables are substituted here and again inside cf.Execute.
-				cf.Execute(input.Trim());
-			} 
-			catch (CommandException ce)
-			{
-				WriteOut(ce.Message);
-			}
-			if (!exit) 
-			{
-				Read();
+				// Read from stream
+				System.Console.Write(Variables.GetInstance().CmdPrefix);
+				String input = System.Console.ReadLine();
+				if (input == null) 
+				{
+					input = "exit";
+				}
+				try 
+				{
+					input = cf.Variables.InsertVariables(input);
+					// Variables are substituted here and again inside cf.Execute.
+					cf.Execute(input.Trim());
+				} 
+				catch (CommandException ce)
+				{
+					WriteOut(ce.Message);
+				}
 			}
 		}
 

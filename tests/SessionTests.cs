@@ -16,6 +16,8 @@ namespace SystemDotNet.Console.Tests
 			string transcript = run.Read("transcript.trn");
 			Assert.Contains("sdn# help\nCommands:", transcript);
 			Assert.Contains("hello", transcript);
+			// The end of input ends the session as exit does.
+			Assert.Equal("exit\n", new ConsoleRun().Run("echo end\n").Read("commands.do"));
 		}
 
 		[Fact]
