@@ -22,7 +22,7 @@ namespace SystemDotNet.Console.Commands
         {
             // Expects "name:start=stop", for example "i:0=3", which runs the block for i = 0, 1
             // and 2.
-            string switches = args[0];
+            string switches = args.Length > 0 ? args[0] : "";
             string[] sp = switches.Split(':','=');
             if (sp.Length == 3)
             {

@@ -24,6 +24,10 @@ namespace SystemDotNet.Console.Commands
 			string val = args[1];
 			if (val.Trim() == "=") 
 			{
+				if (args.Length < 3) 
+				{
+					throw new CommandException("Not enough arguments");
+				}
 				val = args[2];
 			}
 			if (property.IndexOf(".") == -1)

@@ -11,12 +11,12 @@ namespace SystemDotNet.Console.Commands {
             if (reg.IsMatch(command)) {
                 Match m = reg.Match(command);
                 Regex reg2 = new Regex(@"(\$\w+)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-                MatchCollection mc = reg2.Matches(command, m.Groups[1].Index + m.Groups[1].Length);
-                foreach (Match m2 in mc) {
+                // Each name is replaced where it stands, so the text before the search start and
+                // longer names that begin with a defined one are kept.
+                command = reg2.Replace(command, delegate(Match m2) {
                     string var = m2.Groups[1].Value;
-                    if (ContainsKey(var))
-                        command = command.Replace(var, this[var]);
-                }
+                    return ContainsKey(var) ? this[var] : var;
+                }, -1, m.Groups[1].Index + m.Groups[1].Length);
             }
             return command;
         }

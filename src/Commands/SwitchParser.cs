@@ -85,15 +85,15 @@ namespace SystemDotNet.Console.Commands {
 						object o = ht[c];
 						switch (o.GetType().FullName) {
 							case "System.Boolean":
-								foundswitch.Add(c, true);
+								foundswitch[c] = true;
 								break;
 							case "System.String":
-								foundswitch.Add(c, o);
+								foundswitch[c] = o;
 								argnext = true;
 								lastswitch = c;
 								break;
 							case "System.Int32":
-								foundswitch.Add(c, o);
+								foundswitch[c] = o;
 								argnext = true;
 								lastswitch = c;
 								break;
