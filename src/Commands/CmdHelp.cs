@@ -8,7 +8,7 @@ namespace SystemDotNet.Console.Commands
 		/// <summary>
 		/// Thrown when the named command is unknown.
 		/// </summary>
-		private const string S_1 = "help: Command not found";
+		private const string ER_CMDNF = "help: Command not found";
 
 		public CmdHelp()
 		{
@@ -48,7 +48,7 @@ namespace SystemDotNet.Console.Commands
 				// If command was not found - return and error
 				if (cmd == null) 
 				{
-					throw new CommandException(S_1);
+					throw new CommandException(ER_CMDNF);
 				}
 				output = output + "Usage: " + cmd.Usage + "\n";
 				output = output + cmd.Description + "\n";

@@ -9,12 +9,12 @@ namespace SystemDotNet.Console.Commands
 
 		public class CmdLoad : CommandBase
 	{
-		private const string S_1 = "Succsessfully loaded ";
-		private const string S_2 = "Failed to load ";
-		private const string S_3 = "Could not find ";
-		private const string S_4 = "You need to supply a testbench to load";
-		private const string S_5 = "Could not load assembly";
-		private const string S_6 = " in assembly ";
+		private const string MSG_LOADED = "Succsessfully loaded ";
+		private const string ER_LOADFAILED = "Failed to load ";
+		private const string ER_NOTFOUND = "Could not find ";
+		private const string ER_NOTESTBENCH = "You need to supply a testbench to load";
+		private const string ER_NOASSEMBLY = "Could not load assembly";
+		private const string ER_INASSEMBLY = " in assembly ";
 		private char mname='n';
 
 		/// <summary>
@@ -56,20 +56,20 @@ namespace SystemDotNet.Console.Commands
 						module.Name = (string) sp.SwitchValue(mname);
 					// Add module to list of modules in main class
 					Simulator.GetInstance().AddModule(module);
-					Write(S_1+foundType.FullName);
+					Write(MSG_LOADED+foundType.FullName);
 				}
 				catch(Exception e)
 				{
 					// When the constructor throws through reflection, the inner exception carries
 					// the real cause, so it is the one that gets wrapped.
 					if (e.InnerException != null)
-						throw new CommandException(S_2+ModuleName,e.InnerException);
-					throw new CommandException(S_2+ModuleName,e);
+						throw new CommandException(ER_LOADFAILED+ModuleName,e.InnerException);
+					throw new CommandException(ER_LOADFAILED+ModuleName,e);
 				}
 			}
 			else
 			{
-                throw new CommandException(S_3 + ModuleName + S_6 + a.FullName);
+                throw new CommandException(ER_NOTFOUND + ModuleName + ER_INASSEMBLY + a.FullName);
 			}
 		}
 		public override void Execute (string[] args)
@@ -80,7 +80,7 @@ namespace SystemDotNet.Console.Commands
 			string modName = null;
 			string asName = null;
 			if(args.Length==0)
-				throw new CommandException(S_4);
+				throw new CommandException(ER_NOTESTBENCH);
 			// An assembly name is used only when there are exactly two positional arguments; any
 			// further ones are ignored.
 			if(args.Length==2)
@@ -96,7 +96,7 @@ namespace SystemDotNet.Console.Commands
 				}
 				catch(Exception e)
 				{
-					throw new CommandException(S_5, e);
+					throw new CommandException(ER_NOASSEMBLY, e);
 					
 				}
 				if(assembly == null)

@@ -10,7 +10,7 @@ namespace SystemDotNet.Console.Commands
 		/// <summary>
 		/// This constant is not used by Execute.
 		/// </summary>
-		private const string S_1 = "Simulation stopped at "; 
+		private const string MSG_STOPPED = "Simulation stopped at "; 
 		
 		public CmdStop()
 		{
