@@ -77,7 +77,7 @@ namespace SystemDotNet.Console
 						cmd.Add(tokens[0]);
 						cmd.Add("=");
 						cmd.Add(tokens[1]);
-						((CommandFactory) CommandFactory.GetInstance()).Variables.ParseVariable(tokens[0], (string[]) cmd.ToArray(typeof(string)));
+						CommandFactory.GetInstance().Variables.ParseVariable(tokens[0], (string[]) cmd.ToArray(typeof(string)));
 					}
 				}
 			}
@@ -100,7 +100,7 @@ namespace SystemDotNet.Console
 				// Folder name joins the script name and the prefix, for example run.sdn with
 				// prefix P gives sdndata/run_P.
 				InitOutput(System.IO.Path.GetFileNameWithoutExtension(file) + "_" + Simulator.Settings.FileNamePrefix);
-				((CommandFactory) CommandFactory.GetInstance()).Execute(
+				CommandFactory.GetInstance().Execute(
 					string.Format("do {0}", file));
 				// After the script finishes the console stays interactive unless the script called
 				// exit.

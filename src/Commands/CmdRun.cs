@@ -60,11 +60,9 @@ namespace SystemDotNet.Console.Commands
 					// Wall-clock duration of the Run call, reported as hours, minutes, seconds and
 					// milliseconds.
 					DateTime start = System.DateTime.Now;
-					long t1 = start.Ticks;
 					Simulator.GetInstance().Run((long)time,wait);
 					DateTime stop = System.DateTime.Now;
-					long t2 = stop.Ticks;
-					TimeSpan lapTime = new TimeSpan(t2-t1);
+					TimeSpan lapTime = new TimeSpan(stop.Ticks-start.Ticks);
 					Write("Complete ("+lapTime.Hours+"h, "+lapTime.Minutes+"m, "+lapTime.Seconds+"s, "+lapTime.Milliseconds+"ms)");
 				}
 					

@@ -131,7 +131,6 @@ namespace SystemDotNet.Console.Commands
 					// fallback used by ReadFile.
 					filename = m.Groups[1].Value.Trim();
 					
-					File.Exists(filename);
 					fc = ReadAllText(filename);
 				} 
 				catch (Exception e) 

@@ -72,7 +72,7 @@ namespace SystemDotNet.Console.Commands
 			{
 				// Each lap is measured from the most recent start, since Lap never adds to the
 				// times list.
-				DateTime start = (DateTime) times[times.Count-1];
+				DateTime start = times[times.Count-1];
 				TimeSpan lapTime = new TimeSpan(time.Ticks-start.Ticks);
 				Simulator.GetInstance().SendMessage("STOPWATCH("+message+"): "+lapTime.ToString());
 				messages.Add(message);
@@ -84,11 +84,11 @@ namespace SystemDotNet.Console.Commands
 			// Prints the time from each recorded start up to this single stop moment.
 			for(int i=0;i<times.Count;i++)
 			{
-				DateTime start = (DateTime) times[i];
+				DateTime start = times[i];
 				string message = "";
 				if (messages.Count > i)
 				{
-					message = (string) messages[i];
+					message = messages[i];
 				}
 				TimeSpan lapTime = new TimeSpan(stop.Ticks-start.Ticks);
 				Simulator.GetInstance().SendMessage("STOPWATCH("+message+"): "+lapTime.ToString());
